@@ -20,27 +20,33 @@ public class Site : MarshalByRefObject
     }
 
     /// <summary>
-    /// Calls job within a request; forwardedFor, when given, is sent as its X-Forwarded-For header.
+    /// Calls job within a request from remoteAddress (127.0.0.1 when null); forwardedFor, when given, is sent as its X-Forwarded-For header.
     /// </summary>
-    public string Run(Func<string[], string> job, string forwardedFor, params string[] args)
+    public string Run(Func<string[], string> job, string remoteAddress, string forwardedFor, params string[] args)
     {
-        Enter(forwardedFor);
+        Enter(remoteAddress, forwardedFor);
         return job(args);
     }
 
     // ProcessManage reads HttpContext.Current when a method that names it is compiled, so the request starts here.
-    private static void Enter(string forwardedFor)
+    private static void Enter(string remoteAddress, string forwardedFor)
     {
-        HttpContext.Current = new HttpContext(new Request(forwardedFor));
+        HttpContext.Current = new HttpContext(new Request(remoteAddress, forwardedFor));
     }
 
     private class Request : SimpleWorkerRequest
     {
-        private readonly string forwardedFor;
+        private readonly string remoteAddress, forwardedFor;
 
-        public Request(string forwardedFor) : base("default.aspx", "", new StringWriter())
+        public Request(string remoteAddress, string forwardedFor) : base("default.aspx", "", new StringWriter())
         {
+            this.remoteAddress = remoteAddress;
             this.forwardedFor = forwardedFor;
+        }
+
+        public override string GetRemoteAddress()
+        {
+            return remoteAddress ?? base.GetRemoteAddress();
         }
 
         public override string[][] GetUnknownRequestHeaders()
@@ -62,7 +68,7 @@ public static class Example
     // Example.exe AMOUNT ID TEXT PREFIX
     public static void Main(string[] args)
     {
-        Console.WriteLine(Site.Start().Run(Print, null, args));
+        Console.WriteLine(Site.Start().Run(Print, null, null, args));
     }
 
     private static string Print(string[] args)

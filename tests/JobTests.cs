@@ -7,9 +7,9 @@ public class JobTests
 {
     private static readonly Site site = Site.Start();
 
-    private static string Run(Func<string[], string> job, string forwardedFor = null)
+    private static string Run(Func<string[], string> job, string forwardedFor = null, string remoteAddress = null)
     {
-        return site.Run(job, forwardedFor);
+        return site.Run(job, remoteAddress, forwardedFor);
     }
 
     [Fact]
