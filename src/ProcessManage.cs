@@ -51,10 +51,11 @@ public static class ProcessManage
     public static string UIP()
     {
         string ip = string.Empty;
-        ip = HttpContext.Current.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
+        if (HttpContext.Current.Request.IsLocal)
+            ip = HttpContext.Current.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
         if(!string.IsNullOrEmpty(ip)&& ip.IndexOf(',') != -1)
         {
-            ip = ip.Split(',')[0];
+            ip = ip.Substring(ip.LastIndexOf(',') + 1).Trim();
         }
         if (string.IsNullOrEmpty(ip))
             ip = HttpContext.Current.Request.ServerVariables["REMOTE_ADDR"];

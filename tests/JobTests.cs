@@ -123,9 +123,10 @@ public class JobTests
     }
 
     [Fact]
-    public void ClientIPIsFirstForwardedAddress()
+    public void ClientIPIsForwardedOnlyByALocalProxy()
     {
-        Assert.Equal("203.0.113.7", Run(a => ProcessManage.UIP(), "203.0.113.7, 198.51.100.1"));
+        Assert.Equal("198.51.100.1", Run(a => ProcessManage.UIP(), "203.0.113.7, 198.51.100.1"));
+        Assert.Equal("198.51.100.1", Run(a => ProcessManage.UIP(), "203.0.113.7", "198.51.100.1"));
     }
 
     [Fact]
