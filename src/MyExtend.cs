@@ -81,7 +81,7 @@ public static class MyExtend
     /// <returns></returns>
     public static DateTime ToDate(this long ldate)
     {
-        return DefaultTime.AddSeconds(ldate).ToLocalTime();
+        return DefaultTime.AddSeconds(ldate);
     }
     #endregion
 

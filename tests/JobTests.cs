@@ -2,7 +2,7 @@ using System;
 using Xunit;
 
 // Each job runs inside one real ASP.NET application whose Web.config is src/Web.config
-// (jinbibili 100, IDRule -1, BanktransferMin 50).
+// (jinbibili 100, IDRule -1, BanktransferMin 50), in the time zone that Tests.runsettings sets.
 public class JobTests
 {
     private static readonly Site site = Site.Start();
@@ -22,9 +22,8 @@ public class JobTests
     [Fact]
     public void UnixSecondsConversion()
     {
-        Assert.Equal("1970-01-02 00:00:00|86400|172800|86400", Run(a => string.Join("|",
-            86400L.ToDateStr(), "1970-01-02".ToLongTime(), "1970-01-02".ToLongTime(1), new DateTime(1970, 1, 2).ToLongTime())));
-        Assert.Equal(new DateTime(1970, 1, 2, 0, 0, 0, DateTimeKind.Utc).ToLocalTime().ToString("o"), Run(a => 86400L.ToDate().ToString("o")));
+        Assert.Equal("1970-01-02 00:00:00|86400|172800|86400|1970-01-02 00:00:00", Run(a => string.Join("|",
+            86400L.ToDateStr(), "1970-01-02".ToLongTime(), "1970-01-02".ToLongTime(1), new DateTime(1970, 1, 2).ToLongTime(), 86400L.ToDate().ToString("yyyy-MM-dd HH:mm:ss"))));
     }
 
     [Fact]
