@@ -28,7 +28,6 @@ public class Site : MarshalByRefObject
         return job(args);
     }
 
-    // ProcessManage reads HttpContext.Current when a method that names it is compiled, so the request starts here.
     private static void Enter(string remoteAddress, string forwardedFor)
     {
         HttpContext.Current = new HttpContext(new Request(remoteAddress, forwardedFor));

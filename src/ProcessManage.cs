@@ -22,7 +22,7 @@ public static class ProcessManage
     /// <summary>
     /// 网站地址标识
     /// </summary>
-    public static string WebsitHost = HttpContext.Current.Request.Url.Authority;
+    public static string WebsitHost { get { return HttpContext.Current.Request.Url.Authority; } }
     /// <summary>
     /// 玩家时长显示
     /// </summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using Xunit;
 
 // Each job runs inside one real ASP.NET application whose Web.config is src/Web.config
@@ -85,6 +86,12 @@ public class JobTests
             try { return string.Join("|", 5m.ToOutDecimal(), 5m.ToInDecimal(), 5m.ToOutDecimalStr(), 5m.ToInLong(), 5L.ToOutDecimal(), 5L.ToInDecimal()); }
             finally { ProcessManage.JBBILI = ratio; }
         }));
+    }
+
+    [Fact]
+    public void SettingsReadOutsideARequest()
+    {
+        Assert.Equal("1250", Site.Start().Run(a => { HttpContext.Current = null; return 12.5m.ToInLong().ToString(); }, null, null));
     }
 
     [Fact]
