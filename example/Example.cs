@@ -24,13 +24,8 @@ public class Site : MarshalByRefObject
     /// </summary>
     public string Run(Func<string[], string> job, string remoteAddress, string forwardedFor, params string[] args)
     {
-        Enter(remoteAddress, forwardedFor);
-        return job(args);
-    }
-
-    private static void Enter(string remoteAddress, string forwardedFor)
-    {
         HttpContext.Current = new HttpContext(new Request(remoteAddress, forwardedFor));
+        return job(args);
     }
 
     private class Request : SimpleWorkerRequest
