@@ -87,18 +87,18 @@ public static class ProcessManage
     /// <summary>
     /// 生成该规则的可逆实际ID
     /// </summary>
-    /// <param name="TrueId"></param>
+    /// <param name="DisplayId"></param>
     /// <returns></returns>
-    public static int RandomIdBack(this string TrueId)
+    public static int RandomIdBack(this string DisplayId)
     {
         int insertid = 0;
         if (IDRULE == -1)
         {
-            insertid = IdConRandomBack(TrueId);
+            insertid = IdConRandomBack(DisplayId);
         }
         else
         {
-            insertid = IdAddNumBack(TrueId);
+            insertid = IdAddNumBack(DisplayId);
         }
         return insertid;
     }
@@ -106,18 +106,18 @@ public static class ProcessManage
     /// <summary>
     /// 生成该规则的可逆实际ID
     /// </summary>
-    /// <param name="TrueId"></param>
+    /// <param name="DisplayId"></param>
     /// <returns></returns>
-    public static int RandomIdBack(this int TrueId)
+    public static int RandomIdBack(this int DisplayId)
     {
         int insertid = 0;
         if (IDRULE == -1)
         {
-            insertid = IdConRandomBack(TrueId.ToString());
+            insertid = IdConRandomBack(DisplayId.ToString());
         }
         else
         {
-            insertid = IdAddNumBack(TrueId);
+            insertid = IdAddNumBack(DisplayId);
         }
         return insertid;
     }
@@ -236,9 +236,9 @@ public static class ProcessManage
     /// <summary>
     /// 从ID表现形式转换至id
     /// </summary>
-    /// <param name="TrueId"></param>
+    /// <param name="DisplayId"></param>
     /// <returns></returns>
-    private static int IdConRandomBack(string TrueId)
+    private static int IdConRandomBack(string DisplayId)
     {
         int[, ,] wz = new int[,,]{{{1,4,8,5,0,6,3,7,9,2},
                     {2,0,7,5,6,4,9,8,1,3},
@@ -311,13 +311,13 @@ public static class ProcessManage
         string TempStr = string.Empty;
         string[] TempZero = new string[4] { "0", "00", "000", "0000" };
         string prefixstr = string.Empty;
-        if (TrueId.Length < 5)
+        if (DisplayId.Length < 5)
         {
-            prefixstr = TempZero[4 - (TrueId.Length)].ToString() + TrueId;
+            prefixstr = TempZero[4 - (DisplayId.Length)].ToString() + DisplayId;
         }
         else
         {
-            prefixstr = TrueId;
+            prefixstr = DisplayId;
         }
 
         for (int i = 0; i < prefixstr.Length; i++)
@@ -353,21 +353,21 @@ public static class ProcessManage
     /// <summary>
     /// 从ID表现形式转换至id ++
     /// </summary>
-    /// <param name="TrueId"></param>
+    /// <param name="DisplayId"></param>
     /// <returns></returns>
-    public static int IdAddNumBack(string TrueId)
+    public static int IdAddNumBack(string DisplayId)
     {
-        return int.Parse(TrueId) - IDRULE;
+        return int.Parse(DisplayId) - IDRULE;
     }
 
     /// <summary>
     /// 从ID表现形式转换至id ++
     /// </summary>
-    /// <param name="TrueId"></param>
+    /// <param name="DisplayId"></param>
     /// <returns></returns>
-    public static int IdAddNumBack(int TrueId)
+    public static int IdAddNumBack(int DisplayId)
     {
-        return TrueId - IDRULE;
+        return DisplayId - IDRULE;
     }
 
     #endregion
