@@ -221,7 +221,6 @@ public static class ProcessManage
             }
             else
             {
-                int xx = int.Parse(prefixstr.Substring(prefixstr.Length - i - 1, 1));
                 TempStr = wz[i, previousId, int.Parse(prefixstr.Substring(prefixstr.Length - i - 1, 1))].ToString();
                 previousId = int.Parse(TempStr);
                 NowStr = TempStr + NowStr;
@@ -328,7 +327,6 @@ public static class ProcessManage
             }
             else
             {
-                int xx = int.Parse(prefixstr.Substring(prefixstr.Length - i - 1, 1));
                 TempStr = wz[i, previousId, int.Parse(prefixstr.Substring(prefixstr.Length - i - 1, 1))].ToString();
                 previousId = int.Parse(prefixstr.Substring(prefixstr.Length - i - 1, 1));
                 NowStr = TempStr + NowStr;
