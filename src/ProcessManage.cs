@@ -206,7 +206,7 @@ public static class ProcessManage
         string prefixstr = string.Empty;
         if (TrueId.Length < 5)
         {
-            prefixstr = TempZero[4 - (TrueId.Length)].ToString() + TrueId;
+            prefixstr = TempZero[4 - TrueId.Length] + TrueId;
         }
         else
         {
@@ -312,7 +312,7 @@ public static class ProcessManage
         string prefixstr = string.Empty;
         if (DisplayId.Length < 5)
         {
-            prefixstr = TempZero[4 - (DisplayId.Length)].ToString() + DisplayId;
+            prefixstr = TempZero[4 - DisplayId.Length] + DisplayId;
         }
         else
         {
